@@ -25,7 +25,6 @@ public struct Vector3 {
 /// <summary>Holds only the angle about z, in degrees, that Rotate turns.</summary>
 public struct Quaternion {
 	internal float angle;
-	public static Quaternion identity => new Quaternion();
 }
 
 public record struct Rect(float x, float y, float width, float height) {
@@ -33,7 +32,7 @@ public record struct Rect(float x, float y, float width, float height) {
 }
 
 public struct Color {
-	public float r, g, b, a;
+	public float a;
 	public static Color black => new Color { a = 1 };
 }
 
@@ -108,7 +107,6 @@ public class Component : Object {
 	public AudioSource audio => GetComponent<AudioSource>();
 	public Collider collider => GetComponent<Collider>();
 	public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-	public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
 }
 
 public class Behaviour : Component { }
