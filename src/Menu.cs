@@ -137,7 +137,7 @@ public class Menu : MonoBehaviour {
 			// With no launch for the idle time, returns to the title screen and lets the menu
 			// actors move again.
 			if(idleTimer < 0){
-				idleTimer = 5F;
+				idleTimer = 10F;
 				GAMESTATE = 0;
 				Man.manEnter = true;
 				MenuDunny.menuExit = true;

@@ -13,8 +13,11 @@ public class Obstacle : MonoBehaviour {
 	}
 
 	void OnCollisionEnter(Collision c){
-		// Assumes whatever collides carries a Player component.
-		c.gameObject.GetComponent<Player>().KillPlayer();
-		Debug.Log ("dead");
+		// Only the player dies; poo pieces and other bodies that collide are let be.
+		Player player = c.gameObject.GetComponent<Player>();
+		if (player != null){
+			player.KillPlayer();
+			Debug.Log ("dead");
+		}
 	}
 }
